@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty behaviour with no logic.
+/// </summary>
+public class CacWidget : MonoBehaviour {
+	void Start () {
+	
+	}
+
+	void Update () {
+	
+	}
+}
