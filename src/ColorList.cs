@@ -7,6 +7,17 @@ using UnityEngine;
 public class ColorList : MonoBehaviour {
 	public static ColorList Instance { get; private set; }
 	
+	/// <summary>
+	/// Names of the ColorBucket entries; the value of each is its index.
+	/// </summary>
+	public enum Colors {
+		Red,
+		Green,
+		DarkGray,
+		LightGray,
+		YellowLight
+	}
+	
 	void Awake() {
 		Instance = this;
 	}

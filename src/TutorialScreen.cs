@@ -82,7 +82,7 @@ public class TutorialScreen : PopupHelper
 		}
 
 		//Get Hero
-		CharacterInfo chaInfo = GameHub.Instance.CharacterDB.GetCharacter(cacID);
+		CharacterData chaInfo = GameHub.Instance.CharacterDB.GetCharacter(cacID);
 		string heroPrefab = chaInfo.MainPrefab;
 
 		//If nothing is found then use the default

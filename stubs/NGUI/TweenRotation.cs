@@ -1,0 +1,15 @@
+// Stand-in for NGUI's TweenRotation: tweens the local rotation of its object between two sets of Euler
+// angles (degrees).
+using UnityEngine;
+
+public class TweenRotation : UITweener
+{
+    public Vector3 from;
+    public Vector3 to;
+
+    protected override void OnUpdate(float factor)
+    {
+        Vector3 euler = from + (to - from) * factor;
+        transform.localRotation = Quaternion.Euler(euler.x, euler.y, euler.z);
+    }
+}
