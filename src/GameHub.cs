@@ -47,16 +47,11 @@ public class GameHub : MonoBehaviour {
 		GameStateManager.Instance.SwitchState(GameStateManager.StateType.Main);
 	}
 	
-	void OnApplicationPause(bool paused) {
-		if (paused)
-			SaveAll();
-	}
-	
-	void OnApplicationQuit() {
-		SaveAll();
-	}
-	
-	private void SaveAll() {
+	/// <summary>
+	/// The profile and the unlocks are kept each time a scene has loaded: a game quit before its end,
+	/// the tutorial's included, is not counted.
+	/// </summary>
+	void OnLevelWasLoaded(int level) {
 		UserProfile.Save();
 		UnlocksManager.Save();
 	}

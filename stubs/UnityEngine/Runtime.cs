@@ -443,6 +443,11 @@ namespace UnityEngine
 				if (root.activeInHierarchy)
 					Activate(root);
 			}
+			foreach (MonoBehaviour mb in Behaviours())
+			{
+				if (mb.live)
+					Send(mb, "OnLevelWasLoaded", index);
+			}
 		}
 
 		/// <summary>Runs a builder with every object it creates kept out of the scene and asleep.</summary>
