@@ -151,6 +151,7 @@ static class Frontend
 			Blanks.Set(boost, "Value", i);
 			scoreBoard.BoostsArray[i] = Blanks.Fill(boost);
 		}
+		scoreBoard.InflationAmount = 5;
 		Blanks.Fill(scoreBoard);
 
 		TargetPanel target = Blanks.Child(topPanels, "TargetPanel").AddComponent<TargetPanel>();
@@ -159,11 +160,11 @@ static class Frontend
 
 		LevelManager levels = Blanks.Child(managers, "LevelManager").AddComponent<LevelManager>();
 		levels.LevelsArray = new[] {
-			Level(12, 10, "THE ESCAPE", "LEVEL 1", "CAC_003_FarmerMan"),
-			Level(20, 10, "THE VILLAGE", "LEVEL 2", "CAC_004_BakerLady"),
-			Level(30, 9, "THE HARBOUR", "LEVEL 3", "CAC_005_SailorBoy"),
-			Level(40, 9, "THE AIRFIELD", "LEVEL 4", "CAC_006_PilotGirl"),
-			Level(50, 8, "THE FAR HILLS", "LEVEL 5", "CAC_003_FarmerMan") };
+			Level(40, 10, "THE ESCAPE", "LEVEL 1", "CAC_003_FarmerMan"),
+			Level(70, 10, "THE VILLAGE", "LEVEL 2", "CAC_004_BakerLady"),
+			Level(100, 9, "THE HARBOUR", "LEVEL 3", "CAC_005_SailorBoy"),
+			Level(140, 9, "THE AIRFIELD", "LEVEL 4", "CAC_006_PilotGirl"),
+			Level(200, 8, "THE FAR HILLS", "LEVEL 5", "CAC_003_FarmerMan") };
 		levels.TargetPanel = target;
 		Blanks.Fill(levels);
 		scoreBoard.MovesLeft = levels.LevelsArray[0].Moves;
