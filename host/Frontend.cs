@@ -226,8 +226,11 @@ static class Frontend
 		brawler.AddComponent<ParticleSystem>();
 		Blanks.Set(run, "brawler", brawler);
 		Blanks.Set(run, "StampedeRopes", Blanks.Child(run.gameObject, "StampedeRopes", false));
-		Blanks.Set(run, "NextLevelLabel", Blanks.Label(run.gameObject, "NextLevelLabel"));
-		Blanks.Get<UILabel>(run, "NextLevelLabel").gameObject.SetActive(false);
+		UILabel nextLevel = Blanks.Label(run.gameObject, "NextLevelLabel");
+		Blanks.Set(run, "NextLevelLabel", nextLevel);
+		Blanks.Set(run, "NextLevelLabelShadow", Blanks.Label(nextLevel.gameObject, "NextLevelLabelShadow"));
+		Blanks.Set(run, "NextSubLevelLabel", Blanks.Label(nextLevel.gameObject, "NextSubLevelLabel"));
+		nextLevel.gameObject.SetActive(false);
 		Blanks.Set(run, "BgLightColor", Color.white);
 		Blanks.Set(run, "BgDarkColor", new Color(0.45f, 0.45f, 0.55f));
 		Blanks.Fill(run);

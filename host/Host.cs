@@ -127,12 +127,13 @@ public static class Host
 		foreach (GameObject go in Runtime.SceneObjects())
 		{
 			UILabel label = go.GetComponent<UILabel>();
-			if (label == null || !go.activeInHierarchy || string.IsNullOrEmpty(label.text) || label.alpha <= 0f || !OnScreen(go.transform.position))
+			// A shadow repeats its label.
+			if (label == null || !go.activeInHierarchy || string.IsNullOrEmpty(label.text) || label.alpha <= 0f || !OnScreen(go.transform.position) || go.name.EndsWith("Shadow"))
 				continue;
 			string parent = go.transform.parent != null ? go.transform.parent.name + "/" : string.Empty;
 			text.AppendLine("  " + parent + go.name + ": " + label.text.Replace("\n", " / "));
 		}
-		if (GameManager.Instance != null && GameManager.Instance.allTiles.Count > 0)
+		if (GameManager.Instance != null && GameManager.Instance.GameHasStarted)
 			text.Append(Board());
 		return text.ToString();
 	}

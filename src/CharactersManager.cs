@@ -514,10 +514,10 @@ public class CharactersManager : MonoBehaviour
 	Vector3 EnemyNewPosition ()
 	{
 		int movesleft = ScoreBoard.Instance.MovesLeft;
-		// Once the target is met, the next level's moves are used, so CurrentLevel + 1 must be a
-		// valid index.
+		// Once the target is met, LevelManager has already moved CurrentLevel on to the next level,
+		// whose moves are used.
 		if (LevelManager.Instance.TargetPanel.TargetCompleted && GameManager.Instance.GameHasStarted) {
-			movesleft = LevelManager.Instance.LevelsArray[LevelManager.Instance.CurrentLevel + 1].Moves;
+			movesleft = LevelManager.Instance.LevelsArray[LevelManager.Instance.CurrentLevel].Moves;
 		}
 
 		int distanceWidth = Screen.width / 2 - PlayerDistanceOffset * 2;

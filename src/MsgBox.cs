@@ -75,9 +75,8 @@ public class MsgBox : MonoBehaviour {
 
     if (ScoreBoard.Instance.MovesLeft > 0) {
       MsgSwitch.SetActive(true);
-      // Runs alongside the slide-in; at most 10 moves can be shown, since the pool holds 10 hearts
-      // and a larger value would index past the lists.
-      StartCoroutine(ShowHeartsPrize(ScoreBoard.Instance.MovesLeft, 0.2f, 1f));
+      // Runs alongside the slide-in; at most as many moves as the pool holds hearts are shown.
+      StartCoroutine(ShowHeartsPrize(Mathf.Min(ScoreBoard.Instance.MovesLeft, Hearts.Count), 0.2f, 1f));
     }
     else {
       NoRewardSwitch.SetActive(true);
