@@ -65,9 +65,11 @@ public class GameManager : MonoBehaviour {
 		yield return new WaitForSeconds(delay);
 		GameHasStarted = true;
 
-		// The first play is led by the tutorial, which brings the tiles in itself.
+		// The first play is led by the tutorial, which brings the tiles in itself and opens one
+		// tile at a time.
 		if (GameHub.Instance.UserProfile.TimesPlayed == 1) {
 			MainScreen.Instance.LoadPopupPrefab("TutorialScreen", MainScreen.Instance.PopupNest);
+			SelectionManager.Instance.UnblockSelection();
 			yield break;
 		}
 

@@ -100,6 +100,12 @@ namespace Prime31
 			KeepBest(leaderboardId, "friend_" + playerName, playerName, score);
 		}
 
+		/// <summary> Stand-in only (tests): the local player's score kept from before (e.g. another device). </summary>
+		public static void AddLocalPlayerScore(string leaderboardId, long score)
+		{
+			KeepBest(leaderboardId, LocalPlayerId, LocalPlayerName, score);
+		}
+
 		/// <summary> Stand-in only (tests): signed out, no scores, no achievements. </summary>
 		public static void Reset()
 		{
