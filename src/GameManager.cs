@@ -36,7 +36,6 @@ public class GameManager : MonoBehaviour {
 
 	private GameMode mode;
 	private List<Tile> highlightedTiles = new List<Tile>();
-	private List<Tile> lastSelection = new List<Tile>();
 
 	void Awake() {
 		Instance = this;
@@ -103,14 +102,14 @@ public class GameManager : MonoBehaviour {
 	}
 
 	void ResolveSelection() {
-		lastSelection = new List<Tile>(SelectionManager.Instance.SelectedTiles);
+		List<Tile> selected = new List<Tile>(SelectionManager.Instance.SelectedTiles);
 		for (int i = 0; i < highlightedTiles.Count; i++) {
 			StartCoroutine(highlightedTiles[i].Card.HighlightCard(false));
 		}
 		highlightedTiles.Clear();
 
 		StartMove();
-		StartCoroutine(PlayMove(lastSelection));
+		StartCoroutine(PlayMove(selected));
 	}
 
 	/// <summary>
@@ -152,11 +151,8 @@ public class GameManager : MonoBehaviour {
 			ComboCounter++;
 			int praise = -1;
 			for (int i = 0; i < groups.Count; i++) {
-				Tile special = null;
-				if (groups[i].Count >= 4) {
-					special = PickSpecialTile(groups[i]);
-				}
-				ClaimTiles(groups[i], special);
+				// A group of four or more leaves its first tile, in grid order, as a special tile.
+				ClaimTiles(groups[i], groups[i].Count >= 4 ? groups[i][0] : null);
 				praise = Mathf.Max(praise, groups[i].Count - 5 + ComboCounter - 1);
 			}
 			if (praise >= 0) {
@@ -165,7 +161,6 @@ public class GameManager : MonoBehaviour {
 			yield return StartCoroutine(RefillBoard());
 			groups = FindGroups();
 		}
-		lastSelection.Clear();
 		yield return StartCoroutine(EndOfMove());
 	}
 
@@ -208,18 +203,6 @@ public class GameManager : MonoBehaviour {
 				StartCoroutine(CollectionFX.Instance.AnimateCollectionTile(card.Value, card.transform.position, i * 0.05f));
 			}
 		}
-	}
-
-	/// <summary>
-	/// The tile the player's selection ended on, when it belongs to the group; else the group's first.
-	/// </summary>
-	Tile PickSpecialTile(List<Tile> group) {
-		for (int i = lastSelection.Count - 1; i >= 0; i--) {
-			if (group.Contains(lastSelection[i])) {
-				return lastSelection[i];
-			}
-		}
-		return group[0];
 	}
 
 	void ShowAmount(int amount, int value, List<Tile> tiles) {
