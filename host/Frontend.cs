@@ -39,7 +39,7 @@ static class Frontend
 		fade.to = 0f;
 		fade.duration = 0.6f;
 		fade.enabled = false;
-		main.HighScorePanel = BuildHighScorePanel(mainObject);
+		main.HighScorePanel = BuildHighScorePanel(Blanks.Get<GameObject>(main, "TopButtons"));
 
 		// The prompt stays outside Gameplay, which is hidden while a popup is open.
 		PromptMsg prompt = Blanks.Child(mainObject, "PromptMsg").AddComponent<PromptMsg>();
@@ -64,7 +64,8 @@ static class Frontend
 		logoTween.duration = 0.6f;
 		Blanks.Set(main, "Logo", logo);
 
-		GameObject top = Blanks.Child(home, "TopButtons");
+		// The top buttons and the best-scores panel stay out of HomeScreen: the game hides them.
+		GameObject top = Blanks.Child(main.gameObject, "TopButtons");
 		Blanks.Set(main, "TopButtons", top);
 		Blanks.Set(main, "SettingsButton", Blanks.Button(top, "SettingsButton"));
 
