@@ -339,24 +339,19 @@ static class Popups
 		// The fixed board, tile index r*6+c, row 0 at the bottom (the rows below go from row 0 up to row 5);
 		// 0/1 coins, 2/3 diamonds (a tap flips 0<->1 and 2<->3), 4 an extra-move tile, used here only as a
 		// divider because it never groups. At the start no three equal tiles touch.
-		// Step 1, tap tile 34 (row 5, col 4): 0 -> 1 joins 35 (row 5, col 5) and 29 (row 4, col 5): a coin
-		//   group of three of value 1. The refill changes only row 5 of col 4 and rows 4-5 of col 5.
-		// Step 2, tap tile 31 (row 5, col 1): 3 -> 2 joins 30 and 32 (row 5, cols 0 and 2): a diamond group
-		//   of three. The refill changes only row 5 of cols 0-2.
-		// Step 3, drag tile 26 (row 4, col 2) then 25 (row 4, col 1): both 1 -> 0 and join 24 (row 4, col 0),
-		//   27 (row 4, col 3), 20 (row 3, col 2) and 14 (row 2, col 2): one coin group of six. 25, where the
-		//   drag ends, stays as the special tile; the rest are claimed. These cells lie below or beside what
-		//   the first two refills change, and flipping 24 alone would group it with 25 and 26, so the board
-		//   keeps a suggestion after step 2 and does not shuffle.
-		// The refilled tiles are random, so a new tile in row 5 above 25 or 26 that equals them (1) groups
-		// with that pair before step 3: nearly half of the runs (by the seed) lose step 3 this way.
+		// Step 1, tap tile 34 (row 5, col 4): 0 -> 1 joins 35 and 29: a coin group of three.
+		// Step 2, tap tile 31 (row 5, col 1): 3 -> 2 joins 30 and 32: a diamond group of three.
+		// Step 3, drag tiles 26 and 25 (row 4, cols 2 and 1): both 1 -> 0 and join 24, 20 and 14: a coin
+		//   group of five, whose first tile, 14, stays as the special tile.
+		// The refills between the steps are random; the values keep the later steps' tiles away from
+		// them as far as the board allows (most seeds lead through).
 		Blanks.Set(tutorial, "FixedBoardTiles", new int[]
 		{
-			2, 0, 2, 2, 3, 0,	// row 0: tiles 0-5
-			2, 0, 3, 3, 0, 3,	// row 1: tiles 6-11
-			0, 2, 0, 1, 0, 2,	// row 2: tiles 12-17
-			1, 2, 0, 3, 1, 0,	// row 3: tiles 18-23
-			0, 1, 1, 0, 4, 1,	// row 4: tiles 24-29
+			3, 0, 2, 3, 1, 1,	// row 0: tiles 0-5
+			3, 0, 3, 2, 0, 2,	// row 1: tiles 6-11
+			0, 1, 0, 1, 0, 1,	// row 2: tiles 12-17
+			1, 3, 0, 2, 4, 0,	// row 3: tiles 18-23
+			0, 1, 1, 2, 4, 1,	// row 4: tiles 24-29
 			2, 3, 2, 4, 0, 1,	// row 5: tiles 30-35
 		});
 		Blanks.Set(tutorial, "AnimatorNode", animatorNode);
