@@ -66,17 +66,9 @@ namespace UnityEngine
 		/// <summary>The names of the clips that were heard, in order (not while muted).</summary>
 		public readonly List<string> played = new List<string>();
 
-		public bool isPlaying { get; private set; }
-
 		public void Play()
 		{
-			isPlaying = clip != null;
 			Hear(clip);
-		}
-
-		public void Stop()
-		{
-			isPlaying = false;
 		}
 
 		public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
@@ -132,21 +124,10 @@ namespace UnityEngine
 			keyframes = keys ?? new Keyframe[0];
 		}
 
-		public Keyframe[] keys
-		{
-			get { return (Keyframe[])keyframes.Clone(); }
-			set { keyframes = value ?? new Keyframe[0]; }
-		}
-
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{
 			float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
 			return new AnimationCurve(new Keyframe(timeStart, valueStart, slope, slope), new Keyframe(timeEnd, valueEnd, slope, slope));
-		}
-
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-		{
-			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
 		}
 
 		public float Evaluate(float time)

@@ -146,7 +146,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Reparents, keeping the world position and scale as Unity does.</summary>
-		public void SetParent(Transform value)
+		private void SetParent(Transform value)
 		{
 			if ((object)value == (object)parentT)
 				return;

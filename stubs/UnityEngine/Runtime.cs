@@ -53,8 +53,6 @@ namespace UnityEngine
 		private static AsyncOperation pendingOperation;
 		private static bool pendingHeld;
 
-		public static int Frame { get { return frame; } }
-
 		/// <summary>Forgets every object, scene, prefab, coroutine and log line, and sets the screen and the seed.</summary>
 		public static void Reset(int width, int height, int seed)
 		{
@@ -408,11 +406,6 @@ namespace UnityEngine
 		internal static int SceneIndex(string name)
 		{
 			return scenes.FindIndex(s => s.name == name);
-		}
-
-		internal static string SceneName(int index)
-		{
-			return index >= 0 && index < scenes.Count ? scenes[index].name : string.Empty;
 		}
 
 		internal static void LoadLevel(int index, AsyncOperation operation)

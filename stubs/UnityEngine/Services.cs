@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get { return Runtime.DeltaTime; } }
 		public static float time { get { return Runtime.time; } }
-		public static int frameCount { get { return Runtime.frame; } }
 	}
 
 	public sealed class Input
@@ -30,17 +29,11 @@ namespace UnityEngine
 	public sealed class Application
 	{
 		public static int loadedLevel { get { return Runtime.loadedLevel; } }
-		public static string loadedLevelName { get { return Runtime.SceneName(Runtime.loadedLevel); } }
 
 		/// <summary>Loads the scene at the end of the frame.</summary>
 		public static void LoadLevel(string name)
 		{
 			Runtime.LoadLevel(Runtime.SceneIndex(name), null);
-		}
-
-		public static void LoadLevel(int index)
-		{
-			Runtime.LoadLevel(index, null);
 		}
 
 		public static AsyncOperation LoadLevelAsync(int index)
@@ -109,7 +102,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
 		public static void Save() { }
 
