@@ -126,7 +126,6 @@ static class Popups
 		CharacterPopup popup = root.AddComponent<CharacterPopup>();
 
 		GameObject collectionBG = Sprite(root, "CollectionBG", 0f).gameObject;
-		UILabel goldCount = Blanks.Label(root, "GoldCountLabel");
 		UILabel goldNextPrize = Label(root, "GoldNextPrizeLabel", "", false);
 
 		GameObject buttons = Blanks.Child(root, "Buttons");
@@ -160,7 +159,6 @@ static class Popups
 
 		GameObject blackout = Sprite(root, "Blackout", 0f).gameObject;
 
-		Blanks.Set(popup, "GoldCountLabel", goldCount);
 		Blanks.Set(popup, "Blackout", blackout);
 		Blanks.Set(popup, "GoldNextPrizeLabel", goldNextPrize);
 		Blanks.Set(popup, "OpenGiftButton", openGift);
@@ -186,7 +184,6 @@ static class Popups
 	static GameObject BuildCollectionPopup()
 	{
 		GameObject root = Blanks.Child(null, "CollectionPopup");
-		UILabel goldCount = Blanks.Label(root, "GoldCount");
 		GameObject godStuff = Blanks.Child(root, "GodStuff", false);
 		GameObject shadow = Sprite(root, "Shadow").gameObject;
 		GameObject gift = Sprite(root, "Gift").gameObject;
@@ -213,7 +210,6 @@ static class Popups
 		Blanks.Set(popup, "OpenedGift", openedGift);
 		Blanks.Set(popup, "Blackout", blackout);
 		Blanks.Set(popup, "SelectButton", select);
-		Blanks.Set(popup, "GoldCount", goldCount);
 		Blanks.Set(popup, "CacName", new UILabel[] { cacName });
 		Blanks.Set(popup, "OpenParticles", new ParticleSystem[] { particles0, particles1 });
 		Blanks.Fill(popup);
@@ -236,7 +232,6 @@ static class Popups
 		UILabel characterName = Blanks.Label(unlocked, "CharacterName");
 		UIButton collect = Blanks.Button(animatorNode, "CollectButton");
 		UILabel collectLabel = Blanks.Label(collect.gameObject, "Label", "COLLECT");
-		ParticleSystem coins = Blanks.Add<ParticleSystem>(root, "CoinsParticles");
 
 		ConfirmationPopup popup = root.AddComponent<ConfirmationPopup>();
 		Blanks.Set(popup, "AnimatorNode", animatorNode);
@@ -247,36 +242,23 @@ static class Popups
 		Blanks.Set(popup, "CharacterName", characterName);
 		Blanks.Set(popup, "CollectButton", collect);
 		Blanks.Set(popup, "CollectButtonLabels", new UILabel[] { collectLabel });
-		Blanks.Set(popup, "CoinsParticles", coins);
 		Blanks.Fill(popup);
 		return root;
 	}
 
 	/// <summary>
-	/// ResultsPopup.cs:159-173: the buttons under "ResultsButtons". Its Awake does the whole setup, so
-	/// every reference is made here. InterpolateObj picks each piece's motion from its name.
+	/// ResultsPopup.cs:159-173: the buttons under "ResultsButtons". InterpolateObj picks each piece's
+	/// motion from its name, which is the field's, as Fill gives it.
 	/// </summary>
 	static GameObject BuildResultsPopup()
 	{
 		GameObject root = Blanks.Child(null, "ResultsPopup");
-		GameObject backdrop = Blanks.Child(root, "Backdrop");
-		GameObject resultsBackdrop = Blanks.Child(root, "ResultsBackdrop");
-		GameObject gameOver = Blanks.Child(root, "GameOver");
-		GameObject cake = Blanks.Child(root, "Cake");
-		GameObject cakeCacLeft = Blanks.Child(root, "CakeCacLeft");
-		GameObject cakeCacRight = Blanks.Child(root, "CakeCacRight");
 
-		UISprite resultBoxes = Sprite(root, "ResultBoxes", 0f);
-		UILabel score = Blanks.Label(root, "ScoreLabel");
-		UILabel bestScore = Blanks.Label(root, "BestScoreLabel");
 		UILabel rewardTitle = Blanks.Label(root, "RewardTitleLabel", "REWARD");
-		UILabel reward = Blanks.Label(root, "RewardLabel");
-		UILabel goldCount = Blanks.Label(root, "GoldCountLabel");
 		UILabel goldNextPrize = Label(root, "GoldNextPrizeLabel", "", false);
 		UISprite newBestStamp = Sprite(root, "NewBestStamp", 0f);
 		UISprite newBestStampGlow = Sprite(root, "NewBestStampGlow", 0f);
 		GameObject riceParticles = Blanks.Child(root, "RiceParticles", false);
-		UISprite leaderboard = Sprite(root, "Leaderboard", 0f);
 
 		GameObject buttons = Blanks.Child(root, "ResultsButtons");
 		GameObject divorce = Blanks.Button(buttons, "DivorceButton").gameObject;
@@ -291,23 +273,11 @@ static class Popups
 		GameObject blackout = Sprite(root, "Blackout", 0f).gameObject;
 
 		ResultsPopup popup = root.AddComponent<ResultsPopup>();
-		Blanks.Set(popup, "Cake", cake);
-		Blanks.Set(popup, "CakeCacLeft", cakeCacLeft);
-		Blanks.Set(popup, "CakeCacRight", cakeCacRight);
-		Blanks.Set(popup, "GameOver", gameOver);
-		Blanks.Set(popup, "Backdrop", backdrop);
-		Blanks.Set(popup, "ResultsBackdrop", resultsBackdrop);
 		Blanks.Set(popup, "DivorceButton", divorce);
 		Blanks.Set(popup, "AdsButtons", adsButtons);
 		Blanks.Set(popup, "Blackout", blackout);
-		Blanks.Set(popup, "ScoreLabel", score);
-		Blanks.Set(popup, "BestScoreLabel", bestScore);
-		Blanks.Set(popup, "RewardLabel", reward);
 		Blanks.Set(popup, "RewardTitleLabel", rewardTitle);
-		Blanks.Set(popup, "GoldCountLabel", goldCount);
 		Blanks.Set(popup, "GoldNextPrizeLabel", goldNextPrize);
-		Blanks.Set(popup, "ResultBoxes", resultBoxes);
-		Blanks.Set(popup, "Leaderboard", leaderboard);
 		Blanks.Set(popup, "NewBestStamp", newBestStamp);
 		Blanks.Set(popup, "NewBestStampGlow", newBestStampGlow);
 		Blanks.Set(popup, "RiceParticles", riceParticles);
