@@ -54,6 +54,7 @@ public class GameManager : MonoBehaviour {
 		mode = GetComponent<GameMode>();
 		mode.InitGame(this);
 		mode.StartGame();
+		BreakOpeningGroups();
 
 		CharactersManager.Instance.StartTheGameScroller();
 		HUDAnimator.StartTheGameAnimations();
@@ -234,8 +235,9 @@ public class GameManager : MonoBehaviour {
 
 		bool dropped = true;
 		while (dropped) {
+			int[] settled = SettledValues();
 			for (int c = 0; c < GameBoard.GridSize; c++) {
-				RefillColumn(c);
+				RefillColumn(c, settled);
 			}
 			while (RearrangingBoardCounter > 0) {
 				yield return null;
@@ -257,7 +259,7 @@ public class GameManager : MonoBehaviour {
 		}
 	}
 
-	void RefillColumn(int c) {
+	void RefillColumn(int c, int[] settled) {
 		int size = GameBoard.GridSize;
 		List<Tile> survivors = new List<Tile>();
 		for (int r = 0; r < size; r++) {
@@ -283,7 +285,7 @@ public class GameManager : MonoBehaviour {
 				from = survivors[r].transform.position;
 			}
 			else {
-				int value = NewCardValue();
+				int value = NewCardValue(settled, r * size + c);
 				card.SetSuperPower(0);
 				card.ResetMultiplier();
 				card.SwitchCard(value);
@@ -300,13 +302,38 @@ public class GameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The mode's value, or now and then a value-4 tile, the rarer the larger BadLuckIntensifier.
+	/// The values the board takes once its columns have fallen, with -1 where a new tile comes in.
 	/// </summary>
-	int NewCardValue() {
-		if (Random.value * BadLuckIntensifier < 0.05f) {
-			return 4;
+	int[] SettledValues() {
+		int size = GameBoard.GridSize;
+		int[] settled = new int[allTiles.Count];
+		for (int c = 0; c < size; c++) {
+			int n = 0;
+			for (int r = 0; r < size; r++) {
+				if (TileAt(r, c).Activated) {
+					settled[n++ * size + c] = TileAt(r, c).Card.Value;
+				}
+			}
+			for (; n < size; n++) {
+				settled[n * size + c] = -1;
+			}
 		}
-		return mode.GetCardValue();
+		return settled;
+	}
+
+	/// <summary>
+	/// Now and then a value-4 tile, the rarer the larger BadLuckIntensifier; else the mode's value,
+	/// which with a chance of BadLuckIntensifier per cent completes no group with the tiles around it.
+	/// </summary>
+	int NewCardValue(int[] settled, int i) {
+		if (Random.value * BadLuckIntensifier < 0.05f) {
+			return settled[i] = 4;
+		}
+		settled[i] = mode.GetCardValue();
+		if (Random.value * 100 < BadLuckIntensifier) {
+			CalmValue(settled, i);
+		}
+		return settled[i];
 	}
 
 	IEnumerator EndOfMove() {
@@ -417,6 +444,40 @@ public class GameManager : MonoBehaviour {
 			}
 		}
 		return -1;
+	}
+
+	/// <summary>
+	/// Gives tile i the first value from its own on that completes no group; where every value
+	/// would, the tile keeps its own.
+	/// </summary>
+	static void CalmValue(int[] values, int i) {
+		int own = values[i];
+		for (int k = 0; k < 4; k++) {
+			values[i] = (own + k) % 4;
+			if (Flood(values, i).Count < 3) {
+				return;
+			}
+		}
+		values[i] = own;
+	}
+
+	/// <summary>
+	/// The opening board holds no group: each tile that stands in one takes a new value that
+	/// completes none, for at most as many passes as there are tiles.
+	/// </summary>
+	void BreakOpeningGroups() {
+		int[] values = BoardValues();
+		for (int pass = 0; pass < values.Length && Groups(values).Count > 0; pass++) {
+			for (int i = 0; i < values.Length; i++) {
+				if (Flood(values, i).Count >= 3) {
+					values[i] = mode.GetCardValue();
+					CalmValue(values, i);
+				}
+			}
+		}
+		for (int i = 0; i < values.Length; i++) {
+			allTiles[i].Card.SwitchCard(values[i]);
+		}
 	}
 
 	List<List<Tile>> FindGroups() {
