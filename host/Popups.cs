@@ -301,6 +301,8 @@ static class Popups
 		GameObject arrow = Sprite(animatorNode, "Arrow", 1f, false).gameObject;
 		GameObject arrowSwipe = Sprite(animatorNode, "ArrowSwipe", 1f, false).gameObject;
 		GameObject movesPosition = Blanks.Child(animatorNode, "MovesPosition");
+		// Over the moves counter, which Frontend places at 0, 330 on the same screen.
+		movesPosition.transform.localPosition = new Vector3(0, 330, 0);
 		GameObject clickObject = Blanks.Child(animatorNode, "ClickCollider", false);
 		clickObject.AddComponent<BoxCollider>();
 		TutorialButton click = Blanks.Add<TutorialButton>(clickObject);
@@ -309,19 +311,19 @@ static class Popups
 		// The fixed board, tile index r*6+c, row 0 at the bottom (the rows below go from row 0 up to row 5);
 		// 0/1 coins, 2/3 diamonds (a tap flips 0<->1 and 2<->3), 4 an extra-move tile, used here only as a
 		// divider because it never groups. At the start no three equal tiles touch.
-		// Step 1, tap tile 34 (row 5, col 4): 0 -> 1 joins 35 and 29: a coin group of three.
-		// Step 2, tap tile 31 (row 5, col 1): 3 -> 2 joins 30 and 32: a diamond group of three.
-		// Step 3, drag tiles 26 and 25 (row 4, cols 2 and 1): both 1 -> 0 and join 24, 20 and 14: a coin
-		//   group of five, whose first tile, 14, stays as the special tile.
-		// The refills between the steps are random; the values keep the later steps' tiles away from
-		// them as far as the board allows (most seeds lead through).
+		// Step 1, tap tile 34 (row 5, col 4): 0 -> 1 joins 35 and 29: three value-1 coins, 6 toward the MINE.
+		// Step 2, tap tile 31 (row 5, col 1): 3 -> 2 joins 30 and 32: three diamonds, all in the top row.
+		// Step 3, drag tiles 26 and 25 (row 4, cols 2 and 1): both 0 -> 1 and join 19 and 20: four or more
+		//   value-1 coins, 10 or more toward the MINE, whose first tile, 19, stays as the special tile.
+		// The tutorial's refills complete no group (its bad luck is 100), and what falls after step 3 makes
+		// none either, so the steps' tiles stay where the lessons point.
 		Blanks.Set(tutorial, "FixedBoardTiles", new int[]
 		{
-			3, 0, 2, 3, 1, 1,	// row 0: tiles 0-5
-			3, 0, 3, 2, 0, 2,	// row 1: tiles 6-11
-			0, 1, 0, 1, 0, 1,	// row 2: tiles 12-17
-			1, 3, 0, 2, 4, 0,	// row 3: tiles 18-23
-			0, 1, 1, 2, 4, 1,	// row 4: tiles 24-29
+			3, 0, 3, 2, 0, 2,	// row 0: tiles 0-5
+			0, 2, 1, 3, 1, 0,	// row 1: tiles 6-11
+			1, 3, 2, 0, 3, 2,	// row 2: tiles 12-17
+			0, 1, 1, 3, 4, 0,	// row 3: tiles 18-23
+			3, 0, 0, 2, 4, 1,	// row 4: tiles 24-29
 			2, 3, 2, 4, 0, 1,	// row 5: tiles 30-35
 		});
 		Blanks.Set(tutorial, "AnimatorNode", animatorNode);

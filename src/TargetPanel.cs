@@ -17,7 +17,6 @@ public class TargetPanel : MonoBehaviour {
 
 	void Awake() {
 		SavedPos = transform.localPosition;
-		transform.localPosition = SavedPos + OffScreenPos;
 	}
 
 	public IEnumerator InitTarget(int targetAmount) {

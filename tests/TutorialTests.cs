@@ -21,7 +21,9 @@ public class TutorialTests
 		Assert.Contains("DRAG ACROSS", Game.Run("show"));
 		Game.Run("drag 4,2 4,1", "wait 10");
 		Assert.Contains("will create a SPECIAL TILE", Game.Run("show"));
-		Game.Run("touch", "wait 6", "tap ClickCollider", "wait 5", "touch", "wait 6");
+		Game.Run("touch", "wait 6");
+		Assert.Contains("MineButton/ReadyLabel: READY!", Game.Run("show"));
+		Game.Run("tap ClickCollider", "wait 5", "touch", "wait 6");
 		Assert.Contains("Tap on the special tile", Game.Run("show"));
 
 		// The arrow points at the special tile.
