@@ -104,11 +104,6 @@ public class GameManager : MonoBehaviour {
 
 	void ResolveSelection() {
 		List<Tile> selected = new List<Tile>(SelectionManager.Instance.SelectedTiles);
-		for (int i = 0; i < highlightedTiles.Count; i++) {
-			StartCoroutine(highlightedTiles[i].Card.HighlightCard(false));
-		}
-		highlightedTiles.Clear();
-
 		StartMove();
 		StartCoroutine(PlayMove(selected));
 	}
@@ -124,6 +119,14 @@ public class GameManager : MonoBehaviour {
 	}
 
 	IEnumerator PlayMove(List<Tile> selected) {
+		// The cards flip from their own size, once the highlight has let go of them.
+		Coroutine letGo = null;
+		for (int i = 0; i < highlightedTiles.Count; i++) {
+			letGo = StartCoroutine(highlightedTiles[i].Card.HighlightCard(false));
+		}
+		highlightedTiles.Clear();
+		yield return letGo;
+
 		for (int i = 0; i < selected.Count; i++) {
 			FlippingCardCounter++;
 			StartCoroutine(selected[i].Card.SwitchCardAnimating());
@@ -265,6 +268,7 @@ public class GameManager : MonoBehaviour {
 		for (int r = 0; r < size; r++) {
 			if (TileAt(r, c).Activated) {
 				survivors.Add(TileAt(r, c));
+				TileAt(r, c).Card.TileAlpha.alpha = 1;
 			}
 		}
 		if (survivors.Count == size) {
@@ -290,7 +294,8 @@ public class GameManager : MonoBehaviour {
 				card.ResetMultiplier();
 				card.SwitchCard(value);
 				if (value == 4) {
-					card.SetMultiplier(Random.Range(2, 4));
+					AddingMultiplierCounter++;
+					StartCoroutine(card.AddMultiplier(Random.Range(1, 3), 0.4f));
 				}
 				from = top + gap * (r - survivors.Count + 1);
 			}
@@ -512,7 +517,6 @@ public class GameManager : MonoBehaviour {
 
 	IEnumerator ShuffleBoard(int[] values) {
 		for (int i = 0; i < allTiles.Count; i++) {
-			allTiles[i].Card.SwitchCard(values[i]);
 			RearrangingBoardCounter++;
 			StartCoroutine(allTiles[i].Card.AnimateShufflingInOut(true));
 		}
@@ -521,6 +525,7 @@ public class GameManager : MonoBehaviour {
 			yield return null;
 		}
 		for (int i = 0; i < allTiles.Count; i++) {
+			allTiles[i].Card.SwitchCard(values[i]);
 			RearrangingBoardCounter++;
 			StartCoroutine(allTiles[i].Card.AnimateShufflingInOut(false));
 		}

@@ -54,6 +54,21 @@ public class BoostTests
 	}
 
 	[Fact]
+	public void TheSpecialTilesAMagnetGathersAndLeavesOnTheBoardStayInSight()
+	{
+		Ready(2);
+		foreach (int c in new[] { 3, 5 })
+		{
+			Game.Card(0, c).SetSuperPower(1);
+			Game.Card(0, c).SetMultiplier(3);
+		}
+		Game.Run("tap MagnetButton", "drag 2,2");
+		Game.Settle();
+		Assert.Equal(2, Game.Card(0, 5).Multiplier);
+		Assert.All(GameManager.Instance.allTiles, t => Assert.Equal(1f, t.Card.TileAlpha.alpha));
+	}
+
+	[Fact]
 	public void FlipAllFlipsEveryTile()
 	{
 		string[] board = { "2 2 0 2 0 2", "1 3 1 3 1 3", "2 0 2 0 2 0", "3 1 3 1 3 1", "0 2 0 2 0 2", "1 3 1 3 1 3" };
