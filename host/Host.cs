@@ -38,6 +38,8 @@ public static class Host
 		Runtime.LoadLevelNow(0);
 	}
 
+	public const string Commands = "commands: tap NAME | touch | drag R,C R,C ... | hold NAME SECONDS | wait SECONDS | show | quit";
+
 	/// <summary>Runs one typed command and returns what it printed: its log lines, or the screen.</summary>
 	public static string Run(string line)
 	{
@@ -45,17 +47,34 @@ public static class Host
 		StringBuilder output = new StringBuilder();
 		if (words.Length == 0)
 			return string.Empty;
+		try
+		{
+			Carry(words, output);
+		}
+		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentOutOfRangeException || e is NullReferenceException)
+		{
+			// A command it cannot carry out (a missing number, a tile off the board, no board).
+			output.AppendLine(Commands);
+		}
+		foreach (string logged in Runtime.Log)
+			output.AppendLine(logged);
+		Runtime.Log.Clear();
+		return output.ToString();
+	}
+
+	private static void Carry(string[] words, StringBuilder output)
+	{
 		switch (words[0])
 		{
 		case "tap":
 		case "hold":
-			GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+			GameObject target = Runtime.Find(words[1], go => OnScreen(go.transform.position));
 			if (target == null)
 			{
-				output.AppendLine("no active object named " + (words.Length > 1 ? words[1] : "?"));
+				output.AppendLine("no object named " + words[1] + " on screen");
 				break;
 			}
-			float seconds = words[0] == "hold" && words.Length > 2 ? float.Parse(words[2], CultureInfo.InvariantCulture) : 0f;
+			float seconds = words[0] == "hold" ? float.Parse(words[2], CultureInfo.InvariantCulture) : 0f;
 			Press(new List<GameObject> { target }, seconds);
 			break;
 		case "touch":
@@ -77,13 +96,9 @@ public static class Host
 			output.Append(Show());
 			break;
 		default:
-			output.AppendLine("commands: tap NAME | touch | drag R,C R,C ... | hold NAME SECONDS | wait SECONDS | show | quit");
+			output.AppendLine(Commands);
 			break;
 		}
-		foreach (string logged in Runtime.Log)
-			output.AppendLine(logged);
-		Runtime.Log.Clear();
-		return output.ToString();
 	}
 
 	/// <summary>

@@ -1,16 +1,22 @@
-// Starts the game in the host: `dotnet run --project host [-- SEED]`, then one command a line on standard input.
+// Starts the game in the host: `dotnet run --project host [-- SEED [PROFILE]]`, then one command a line on standard
+// input. PROFILE is a file that keeps the PlayerPrefs between starts; without it the profile is new and in memory.
 using System;
+using UnityEngine;
 
-static class Program
+public static class Program
 {
-	static void Main(string[] args)
+	public static void Main(string[] args)
 	{
 		int seed = args.Length > 0 ? int.Parse(args[0]) : Environment.TickCount;
-		Host.Boot(seed);
+		if (args.Length > 1)
+			PlayerPrefs.Load(args[1]);
+		Host.Boot(seed, args.Length < 2);
 		Console.Write(Host.Run("wait 0"));
-		Console.WriteLine("ready (seed " + seed + "): tap NAME | touch | drag R,C R,C ... | hold NAME SECONDS | wait SECONDS | show | quit");
+		Console.WriteLine("ready (seed " + seed + "): " + Host.Commands.Substring("commands: ".Length));
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 			Console.Write(Host.Run(line));
+		// The app ends: Unity writes the PlayerPrefs.
+		PlayerPrefs.Save();
 	}
 }

@@ -21,6 +21,7 @@ public class UserProfile : ISaveLoad {
 	
 	public void AddGold(int amount) {
 		Gold += amount;
+		Save();
 	}
 	
 	public void Load() {

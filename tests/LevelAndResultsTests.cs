@@ -71,6 +71,7 @@ public class LevelAndResultsTests
 		Assert.Contains("ResultsPopup/BestScoreLabel: 450", screen);
 		Assert.Contains("ResultsPopup/RewardLabel: 14", screen);
 		Assert.Contains("ResultsPopup/GoldCountLabel: 24", screen);
+		Assert.Equal(24, PlayerPrefs.GetInt("Gold"));
 		Assert.Contains("ResultsPopup/GoldNextPrizeLabel: 76 TO GO", screen);
 		Assert.Equal(500, GameHub.Instance.UserProfile.HighScore);
 		Assert.Equal(1, Blanks.Get<UISprite>(MainScreen.Instance.PopupNest.GetComponentInChildren<ResultsPopup>(), "NewBestStamp").alpha);

@@ -30,10 +30,9 @@ public class PauseAndSettingsTests
 	}
 
 	[Fact]
-	public void NoPauseOnTheHomeScreenWhileAMoveResolvesOrInTheTutorial()
+	public void NoPauseWhileAMoveResolvesOrInTheTutorial()
 	{
 		Game.Start(3);
-		Assert.Contains("popups: none", Game.Run("tap PauseButton", "wait 1", "show"));
 		Game.Play();
 		Game.SetBoard("0 0 1 2 0 2", "1 3 1 3 1 3", "2 0 2 0 2 0", "3 1 3 1 3 1", "0 2 0 2 0 2", "1 3 1 3 1 3");
 		Assert.Contains("popups: none", Game.Run("drag 0,2", "tap PauseButton", "wait 1", "show"));

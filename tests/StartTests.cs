@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -24,5 +26,34 @@ public class StartTests
 		foreach (string scaler in new[] { "HeroScaler", "VillainScaler", "EnemyScaler" })
 			Assert.NotNull(GameObject.Find(scaler).GetComponentInChildren<Character>());
 		Assert.Equal("1,234", Game.Label("TopPanels/Highscore"));
+	}
+
+	[Fact]
+	public void AProfileFileKeepsTheSettingsForTheNextStart()
+	{
+		string profile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+		TextReader input = Console.In;
+		TextWriter output = Console.Out;
+		try
+		{
+			PlayerPrefs.DeleteAll();
+			Console.SetIn(new StringReader("wait 3\ntap SettingsButton\nwait 2\ntap MusicButton\nquit\n"));
+			Console.SetOut(new StringWriter());
+			Program.Main(new[] { "3", profile });
+			PlayerPrefs.DeleteAll();
+
+			Console.SetIn(new StringReader("wait 3\ntap SettingsButton\nwait 2\nshow\n"));
+			StringWriter printed = new StringWriter();
+			Console.SetOut(printed);
+			Program.Main(new[] { "3", profile });
+			Assert.Contains("MusicButton/Off: MUSIC OFF", printed.ToString());
+		}
+		finally
+		{
+			Console.SetIn(input);
+			Console.SetOut(output);
+			PlayerPrefs.FilePath = null;
+			File.Delete(profile);
+		}
 	}
 }

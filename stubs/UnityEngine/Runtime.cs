@@ -381,12 +381,13 @@ namespace UnityEngine
 				MarkDestroyed(child.go);
 		}
 
-		internal static GameObject Find(string path)
+		/// <summary>GameObject.Find; the host also passes which objects it can reach (its touches reach only what is on screen).</summary>
+		public static GameObject Find(string path, Predicate<GameObject> reachable = null)
 		{
 			string[] parts = path.Trim('/').Split('/');
 			foreach (GameObject go in sceneObjects)
 			{
-				if (go.destroyed || !go.activeInHierarchy || go.name != parts[parts.Length - 1])
+				if (go.destroyed || !go.activeInHierarchy || go.name != parts[parts.Length - 1] || (reachable != null && !reachable(go)))
 					continue;
 				Transform t = go.transform;
 				bool match = true;

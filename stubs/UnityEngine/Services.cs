@@ -1,8 +1,10 @@
 // Stand-in for Unity's static services: Time, Input, Screen, Application, Resources, Debug and PlayerPrefs
-// (kept in memory). The host sets the frame step, the screen size and the touch through Runtime.
+// (in memory, and in a file when the host names one). The host sets the frame step, the screen size and the
+// touch through Runtime.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -103,7 +105,35 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
+
+		/// <summary>The host's handle (not Unity API): the file that Save writes, as a device keeps its prefs between launches.</summary>
+		public static string FilePath;
+
+		/// <summary>The host's handle (not Unity API): the prefs kept in the file, none if it does not exist yet.</summary>
+		public static void Load(string filePath)
+		{
+			FilePath = filePath;
+			values.Clear();
+			if (!File.Exists(filePath))
+				return;
+			var kept = JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, JsonElement>>>(File.ReadAllText(filePath));
+			foreach (var pair in kept["int"])
+				values[pair.Key] = pair.Value.GetInt32();
+			foreach (var pair in kept["float"])
+				values[pair.Key] = pair.Value.GetSingle();
+			foreach (var pair in kept["string"])
+				values[pair.Key] = pair.Value.GetString();
+		}
+
+		public static void Save()
+		{
+			if (FilePath == null)
+				return;
+			var kept = new Dictionary<string, Dictionary<string, object>> { { "int", new Dictionary<string, object>() }, { "float", new Dictionary<string, object>() }, { "string", new Dictionary<string, object>() } };
+			foreach (var pair in values)
+				kept[pair.Value is int ? "int" : pair.Value is float ? "float" : "string"][pair.Key] = pair.Value;
+			File.WriteAllText(FilePath, JsonSerializer.Serialize(kept));
+		}
 
 		private static T Get<T>(string key, T defaultValue)
 		{
