@@ -452,7 +452,7 @@ public class GameManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Gives tile i the first value from its own on that completes no group; where every value
+	/// Gives tile i the first value, counting on from its own, that completes no group; where every value
 	/// would, the tile keeps its own.
 	/// </summary>
 	static void CalmValue(int[] values, int i) {
