@@ -38,7 +38,7 @@ public static class Host
 		Runtime.LoadLevelNow(0);
 	}
 
-	public const string Commands = "commands: tap NAME | touch | drag R,C R,C ... | hold NAME SECONDS | wait SECONDS | show | quit";
+	public const string Commands = "tap NAME | touch | drag R,C R,C ... | hold NAME SECONDS | wait SECONDS | show | quit";
 
 	/// <summary>Runs one typed command and returns what it printed: its log lines, or the screen.</summary>
 	public static string Run(string line)
@@ -54,7 +54,7 @@ public static class Host
 		catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentOutOfRangeException || e is NullReferenceException)
 		{
 			// A command it cannot carry out (a missing number, a tile off the board, no board).
-			output.AppendLine(Commands);
+			output.AppendLine("commands: " + Commands);
 		}
 		foreach (string logged in Runtime.Log)
 			output.AppendLine(logged);
@@ -96,7 +96,7 @@ public static class Host
 			output.Append(Show());
 			break;
 		default:
-			output.AppendLine(Commands);
+			output.AppendLine("commands: " + Commands);
 			break;
 		}
 	}

@@ -12,7 +12,7 @@ public static class Program
 			PlayerPrefs.Load(args[1]);
 		Host.Boot(seed, args.Length < 2);
 		Console.Write(Host.Run("wait 0"));
-		Console.WriteLine("ready (seed " + seed + "): " + Host.Commands.Substring("commands: ".Length));
+		Console.WriteLine("ready (seed " + seed + "): " + Host.Commands);
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 			Console.Write(Host.Run(line));
