@@ -184,6 +184,8 @@ public class Character : MonoBehaviour {
 
         if(withDelay == false)
         LeftArmTweenRot.delay = 0f;
+        else
+        LeftArmTweenRot.delay = WavingArmsDuration * 0.3f;
     }
 	
 	public void DropProp(){

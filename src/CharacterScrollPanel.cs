@@ -171,6 +171,8 @@ public class CharacterScrollPanel : MonoBehaviour
 		{
 			InfoLabel.text = "ARRANGED MARRIAGE";
 			InfoLabel.color = new Color(1,1,1,0.3f);
+			CacNameLabel.color = Color.white;
+			CacNameLabel.alpha = 1;
 		}
 		else if(isUnlocked)
 		{

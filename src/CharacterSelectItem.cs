@@ -45,7 +45,7 @@ public class CharacterSelectItem : MonoBehaviour
 				TweenScale tween = TweenScale.Begin(gameObject, animTime, scale);
 				tween.animationCurve = AnimationCurvesList.Instance.Sinerp;
 
-				if(isFocused) { ToggleLockIcon(0f); }
+				if(isFocused) { CancelInvoke("HideLockIcon"); ToggleLockIcon(0f); }
 				else { this.Invoke("HideLockIcon", animTime * 0.7f); }
 			}
 			else {

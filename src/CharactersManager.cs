@@ -418,8 +418,10 @@ public class CharactersManager : MonoBehaviour
 				yield return null;
 			}
 			t = 0f;
-			// Restores the caller's duration for the main move.
+			// Restores the caller's duration for the main move, which flashes from the settled state.
 			seconds = savedsecs;
+			currentBGcolor = BG.color;
+			scrollCurrentSpeed = BGscroller.ScrollSpeed;
 		}
 
 		while (t <= 1f) {

@@ -19,7 +19,7 @@ public class FivesMode : GameMode {
     }
 
     public override bool IsGameOver() {
-        return TimeRemaining > 0f;
+        return TimeRemaining <= 0f;
     }
 
     public override int GetCardValue() {

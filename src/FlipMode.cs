@@ -24,7 +24,7 @@ public class FlipMode : GameMode {
     }
 
     public override bool IsGameOver() {
-        return TimeRemaining > 0f;
+        return TimeRemaining <= 0f;
     }
 
     public override int GetCardValue() {

@@ -24,6 +24,7 @@ public class PromptMsg : MonoBehaviour {
     else {
       MessageLabel.text = content;
     }
+    StopAllCoroutines();
     StartCoroutine(AnimatePopup(duration));
   }
 

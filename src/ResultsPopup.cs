@@ -217,6 +217,7 @@ public class ResultsPopup : PopupHelper {
 	}
 	
 	public void PlayAds() {
+		if(clicked) return;
 		clicked = true;
 		SoundManager.Instance.PlaySfx(SoundManager.Clips.ButtonNormal,true,SoundManager.Sources.SFX);
 		

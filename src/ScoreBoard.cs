@@ -132,9 +132,10 @@ public class ScoreBoard : MonoBehaviour {
 	private void UpdateBoostScore(int cardValue, int amount) {
 		if (cardValue < 4)
 			BoostCurrency[cardValue] += amount;
+		else
+			return;
 		
-		// Reads BoostCurrency, UpgradePrice and BoostsArray at cardValue, so cardValue must lie in
-		// 0 to 3 or the read goes out of range.
+		// Reads BoostCurrency, UpgradePrice and BoostsArray at cardValue, which lies in 0 to 3 here.
 		if (BoostCurrency[cardValue] < UpgradePrice[cardValue]) {
 			BoostsArray[cardValue].UpdateTag(UpgradePrice[cardValue] - BoostCurrency[cardValue]);
 			// For example 15 collected toward a price of 20 leaves a tag of 5 and fills the bar to

@@ -96,7 +96,7 @@ public class ScrollButton : MonoBehaviour {
 	{
 		// Steps down while a full step stays above the minimum, otherwise clamps: .1, .095, ...
 		// .015, then .01.
-		if (_holdDownInterval > holdDownIntervalMinimum + holdDownIntervalAcceleration)
+		if (_holdDownInterval > holdDownIntervalMinimum - holdDownIntervalAcceleration)
 		{
 			_holdDownInterval += holdDownIntervalAcceleration;
 		}

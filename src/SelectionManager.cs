@@ -101,9 +101,9 @@ public class SelectionManager : MonoBehaviour {
                 int index = SelectedTiles.IndexOf(tile);
 
                 // If the user goes back over an earlier tile of the selection
-                // we drop that tile and every tile selected after it
+                // we drop every tile selected after it
                 if (SelectedTiles.Count > 2)
-                    SelectedTiles.RemoveRange(index, SelectedTiles.Count - index);
+                    SelectedTiles.RemoveRange(index + 1, SelectedTiles.Count - index - 1);
                 else
                     SelectedTiles.Remove(SelectedTiles.Last());
             }

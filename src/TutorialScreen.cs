@@ -632,10 +632,10 @@ public class TutorialScreen : PopupHelper
 		Vector3 endPos = (text != null) ? BubblePos : BubbleOffscreen;
 		
 		float distance = Vector3.Distance(startPos, endPos);
-		// Aims past the target by half the travel distance. Berp is given 0 to 0.66667, so the
-		// overshoot is only partly reached. Example: from offscreen at y -550 to 0, the aim point
-		// is y 275.
-		Vector3 DeltaPos = Vector3.up * (distance * 0.5f);
+		// Aims past the target by half the travel distance, in the direction of travel. Berp is
+		// given 0 to 0.66667, so the slide settles on the target. Example: from offscreen at
+		// y -550 to 0, the aim point is y 275.
+		Vector3 DeltaPos = (endPos - startPos).normalized * (distance * 0.5f);
 		
 		//Movin In / Out
 		float t = 0.0f;

@@ -30,9 +30,9 @@ public class WindowManager : MonoBehaviour
     private Dictionary<WindowLayer, GameObject> _windowContainers = new Dictionary<WindowLayer, GameObject>();
 
     /// <summary>
-    /// Stores the window to open, but at the moment we handle it in the update loop so we don't accidentally instantiate during an UI event!
+    /// Stores the windows to open, but at the moment we handle them in the update loop so we don't accidentally instantiate during an UI event!
     /// </summary>
-    private WindowInfo _windowToOpen;
+    private Queue<WindowInfo> _windowsToOpen = new Queue<WindowInfo>();
 
     /// <summary>
     /// Used to organize our windows by depth (latest all the way at 0,0,0), and ensures the generated prefabs don't overlap.
@@ -75,10 +75,10 @@ public class WindowManager : MonoBehaviour
 
     private void Update()
     {
-        // If we have a window to open, open it now.
-        if (_windowToOpen != null)
+        // If we have windows to open, open them now, in the order asked.
+        while (_windowsToOpen.Count > 0)
         {
-            ShowWindow(_windowToOpen);
+            ShowWindow(_windowsToOpen.Dequeue());
         }
         enabled = false;
     }
@@ -86,9 +86,8 @@ public class WindowManager : MonoBehaviour
     public void OpenWindow(WindowLayer layer, string name, object initData = null)
     {
         Report ("OpenWindow: layer = {0}, name = {1}", layer, name);
-        // Each call replaces any queued request, so only the last one made before the next Update
-        // is shown.
-        _windowToOpen = new WindowInfo { Layer = layer, Name = name, InitData = initData};
+        // Requests made before the next Update are all shown, in turn.
+        _windowsToOpen.Enqueue(new WindowInfo { Layer = layer, Name = name, InitData = initData});
         enabled = true;
     }
 

@@ -103,7 +103,7 @@ public class LevelAndResultsTests
 		if (!offered)
 			return;
 
-		Game.Run("tap EarnButton", "wait 10");
+		Game.Run("tap EarnButton", "tap EarnButton", "wait 10");
 		Assert.Equal(35, GameHub.Instance.UserProfile.Gold);
 		Assert.False(Blanks.Get<bool>(results, "waitforanswer"));
 		Game.Run("wait 10");

@@ -15,7 +15,15 @@ public class TutorialTests
 	public void TheFirstPlayLeadsThroughTheTutorialIntoLevelZero()
 	{
 		FirstTileStep(3);
-		Game.Run("drag 5,4", "wait 4");
+		Game.Run("drag 5,4");
+		// Between the lessons the speech bubble slides down off screen.
+		float lowest = 0;
+		for (int i = 0; i < 80; i++)
+		{
+			Game.Run("wait 0.05");
+			lowest = Mathf.Min(lowest, GameObject.Find("SpeechBubble").transform.localPosition.y);
+		}
+		Assert.True(lowest < -540, "the bubble went down only to " + lowest);
 		Assert.Contains("Let’s try matching / some diamonds now.", Game.Run("show"));
 		Game.Run("drag 5,1", "wait 4", "touch", "wait 5", "touch", "wait 5", "touch", "wait 5", "touch", "wait 5");
 		Assert.Contains("DRAG ACROSS", Game.Run("show"));

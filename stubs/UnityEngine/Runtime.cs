@@ -619,6 +619,11 @@ namespace UnityEngine
 			invocations.Add(new Invocation { target = target, method = method, at = time + delay, frame = frame });
 		}
 
+		internal static void CancelInvoke(MonoBehaviour target, string method)
+		{
+			invocations.RemoveAll(inv => inv.target == target && inv.method == method);
+		}
+
 		private static void RunInvokes()
 		{
 			foreach (Invocation inv in invocations.ToArray())
