@@ -62,8 +62,8 @@ public class Card : MonoBehaviour
 	
 	public void Init(int value)
 	{
-		float S = 3.0f / GameBoard.GridSize;
-		Scaler.transform.localScale = new Vector3(S, S, 1);
+		float scale = 3.0f / GameBoard.GridSize;
+		Scaler.transform.localScale = new Vector3(scale, scale, 1);
 		SwitchCard(value);
 		
 		ResetMultiplier();
@@ -106,7 +106,7 @@ public class Card : MonoBehaviour
 			case 1: value = 0; break;
 			case 2: value = 3; break;
 			case 3: value = 2; break;
-			case 4: myRespectiveTile.Activated = false; value = 4; break;
+			case 4: myRespectiveTile.Activated = false; break;
 			}
 		}
 		
@@ -201,8 +201,7 @@ public class Card : MonoBehaviour
 				yield return null;
 			}
 	
-			int value = Value;
-			switch(value) 
+			switch(Value) 
 			{
 					case 0: SwitchCard(1); break;
 					case 1: SwitchCard(0); break;
@@ -668,7 +667,7 @@ public class Card : MonoBehaviour
 		}
 		
 		Vector3 halfScale = new Vector3(0.5f, 0.5f, 1.0f);
-		Vector3 stuffedScale = ScalerSavedScale * 0.8f;
+		Vector3 shrunkScale = ScalerSavedScale * 0.8f;
 		Vector3 BulletStartPos = MultiplierBullet.transform.position;
 		MultiplierBullet.alpha = 1;
 
@@ -679,7 +678,7 @@ public class Card : MonoBehaviour
 			t += Time.deltaTime / seconds;
 			glow.alpha = Mathf.SmoothStep(1, 0.5f, t);
 			glow.transform.localScale = Vector3.Lerp(halfScale, Vector3.one, Mathf.SmoothStep(0, 1, t));
-			Scaler.transform.localScale = Vector3.Lerp(ScalerSavedScale, stuffedScale, PulseCurve.Evaluate(t));
+			Scaler.transform.localScale = Vector3.Lerp(ScalerSavedScale, shrunkScale, PulseCurve.Evaluate(t));
 			MultiplierBullet.transform.position = Vector3.Lerp(BulletStartPos, bulletFinalPos, BulletCurve.Evaluate(t));
 			
 			if(animateTileOut)
@@ -717,13 +716,13 @@ public class Card : MonoBehaviour
 	public IEnumerator AnimateShufflingInOut(bool toTheCenter)
 	{
 		Vector3 from = _t.position;
-		int x = 0;
+		int startAlpha = 0;
 		
 		Vector3 to;
 		if(toTheCenter)
 		{
 			to = GameManager.Instance.ShuffleMeetupLocation.position;
-			x = 1;
+			startAlpha = 1;
 		}
 		else
 			to = SavedLocation;
@@ -735,12 +734,12 @@ public class Card : MonoBehaviour
 		{
 			t += Time.deltaTime / seconds;
 			_t.position = Vector3.Lerp(from, to, Mathf.SmoothStep(0, 1, t));
-			// With x at 1, alpha goes from 1 to 0 on the way to the centre. With x at 0, it goes
+			// With startAlpha at 1, alpha goes from 1 to 0 on the way to the centre. With it at 0, it goes
 			// from 0 to 1 on the way back.
-			TileAlpha.alpha = Mathf.Lerp(0 + x, 1 - x, Mathfxx.Easing.EaseInOut(t, Mathfxx.EasingType.Quartic));
+			TileAlpha.alpha = Mathf.Lerp(startAlpha, 1 - startAlpha, Mathfxx.Easing.EaseInOut(t, Mathfxx.EasingType.Quartic));
 			yield return null;
 		}
-		TileAlpha.alpha = 1 - x;
+		TileAlpha.alpha = 1 - startAlpha;
 		
 		// Label visibility is restored only on the return trip, following the super power state.
 		if(! toTheCenter)

@@ -485,7 +485,7 @@ public class CharactersManager : MonoBehaviour
 
 		// The parent is kept before the old object is destroyed so the new one takes its place in
 		// the bob animator.
-		Transform rr = Enemy.transform.parent;
+		Transform enemyParent = Enemy.transform.parent;
 		Destroy(Enemy.gameObject);//kill old
 
 		if (LevelManager.Instance.CurrentLevel < 5) {
@@ -502,7 +502,7 @@ public class CharactersManager : MonoBehaviour
 		}
 
 
-		Enemy.transform.parent = rr;
+		Enemy.transform.parent = enemyParent;
 		Enemy.transform.localScale = CacNewSize;
 		Enemy.transform.localPosition = Vector3.zero;
 		EnemyCac = Enemy.GetComponent<Character>();
@@ -523,16 +523,14 @@ public class CharactersManager : MonoBehaviour
 		}
 
 		int distanceWidth = Screen.width / 2 - PlayerDistanceOffset * 2;
-		int valueObtainedSoFar = initialMoves;
+		int maxMoves = initialMoves;
 		// The divisor is never below movesleft, so weight stays in 0..1. A zero divisor gives a
 		// NaN weight.
 		if (initialMoves < movesleft) {
-			valueObtainedSoFar = movesleft;
+			maxMoves = movesleft;
 		}
-		float weight = (float)movesleft / (float)valueObtainedSoFar;
+		float weight = (float)movesleft / maxMoves;
 		int EnemyPosition = (int)(-distanceWidth * weight - PlayerDistanceOffset);
-		Vector3 returnValue = new Vector3(EnemyPosition, HeroInitialPos.y, 0f);
-
-		return returnValue;
+		return new Vector3(EnemyPosition, HeroInitialPos.y, 0f);
 	}
 }

@@ -29,8 +29,7 @@ public class FlipMode : GameMode {
 
     public override int GetCardValue() {
         // Unity's integer Random.Range excludes the upper bound, so values run from 0 to 3.
-        int value = Random.Range(0,4);
-        return value;
+        return Random.Range(0,4);
     }
 
     IEnumerator DoCountdown() {

@@ -74,14 +74,14 @@ public class ScoreBoard : MonoBehaviour {
 
 		// Low moves condition
 		if (MovesLeft < 3 && !onCollection) {
-			TweenScale label = MovesLeftLabel[0].gameObject.GetComponent<TweenScale>();
-			if (label != null) {
-				label.style = UITweener.Style.PingPong;
-				label.duration = MovesLeft == 1 ? 0.12f : 0.17f; 
-				label.from = Vector3.one;
-				label.to = new Vector3(1.2f, 1.2f, 1);
-				label.animationCurve = AnimationCurvesList.Instance.Coserp;				
-				label.enabled = true;
+			TweenScale labelTween = MovesLeftLabel[0].gameObject.GetComponent<TweenScale>();
+			if (labelTween != null) {
+				labelTween.style = UITweener.Style.PingPong;
+				labelTween.duration = MovesLeft == 1 ? 0.12f : 0.17f; 
+				labelTween.from = Vector3.one;
+				labelTween.to = new Vector3(1.2f, 1.2f, 1);
+				labelTween.animationCurve = AnimationCurvesList.Instance.Coserp;				
+				labelTween.enabled = true;
 			}
 			
 			MovesLeftLabel[0].color = new Color(1, .27f, .38f);

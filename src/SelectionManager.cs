@@ -118,7 +118,7 @@ public class SelectionManager : MonoBehaviour {
             // Selected
             if (SelectedTiles.Contains(SelectableTiles[i])) {
                 SelectableTiles[i].SetState(SelectionState.Selected);
-            // If the current selection is 36, all other become unselectable
+            // If the selection is at the cap, all others become unselectable
             } else if (SelectedTiles.Count == SelectionCap) {
                 SelectableTiles[i].SetState(SelectionState.Unselectable);
             // Selectable
@@ -205,8 +205,6 @@ public class SelectionManager : MonoBehaviour {
 
     public float SelectionPitch() {
         // Rises 0.1 per tile; for example 5 tiles give a pitch of 1.0.
-        float NumPitch = 0.5f + ((float)SelectedTiles.Count/10f);
-
-        return NumPitch;
+        return 0.5f + SelectedTiles.Count / 10f;
     }
 }

@@ -259,12 +259,11 @@ public class UpgradeButton : MonoBehaviour {
 	public IEnumerator FillProgress(float amount){
 		float seconds = .6f;
 		float t = 0;
-		float finalamount = amount;
 		float initamount = ProgressFill.fillAmount;
 		while (t<=1) {
 			t+= Time.deltaTime/seconds;
 			if(PowerUpState == PowerUpStages.Idle){
-				ProgressFill.fillAmount = Mathf.Lerp(initamount,finalamount, Mathfxx.Easing.EaseOut(t,EasingType.Quadratic));
+				ProgressFill.fillAmount = Mathf.Lerp(initamount,amount, Mathfxx.Easing.EaseOut(t,EasingType.Quadratic));
 			}
 			else{
 				ProgressFill.fillAmount = 0;
@@ -295,9 +294,9 @@ public class UpgradeButton : MonoBehaviour {
 		TagPriceBG.transform.localPosition = TagSavedPosition;
 		ScoreBoard.Instance.PriceStageCounter[Value] +=1;
 
-		int newValue = ScoreBoard.Instance.UpgradePrice[Value] + ScoreBoard.Instance.PriceStageCounter[Value]*ScoreBoard.Instance.InflationAmount + ScoreBoard.Instance.InflationAmount *(LevelManager.Instance.CurrentLevel*2);
-		UpdateTag(newValue);
-		ScoreBoard.Instance.UpgradePrice[Value] = newValue;
+		int newPrice = ScoreBoard.Instance.UpgradePrice[Value] + ScoreBoard.Instance.PriceStageCounter[Value]*ScoreBoard.Instance.InflationAmount + ScoreBoard.Instance.InflationAmount *(LevelManager.Instance.CurrentLevel*2);
+		UpdateTag(newPrice);
+		ScoreBoard.Instance.UpgradePrice[Value] = newPrice;
 
 		ToggleBoost(PowerUpStages.Idle);
 		ButtonGlow.alpha = 0;
