@@ -111,10 +111,9 @@ public class CharacterPopup : PopupHelper
 		if (characters != null && characters.Length > 0)
 		{
 			CharacterData lastCharacter = characters[characters.Length - 1];
-			string itunesID = lastCharacter.itunesID; 
 			string[] productsToRequest = new string[]
 			{
-				itunesID,
+				lastCharacter.itunesID,
 			}; 
 			
 			string[] prices = Prime31Manager.Instance.ProductPrices(productsToRequest);
@@ -254,12 +253,12 @@ public class CharacterPopup : PopupHelper
 	{
 		// True once every character is unlocked. In that case neither the countdown label nor the
 		// gift button is turned on.
-		bool charactersLocked = GameHub.Instance.UnlocksManager.IsCharactersCompleted();
+		bool allCharactersUnlocked = GameHub.Instance.UnlocksManager.IsCharactersCompleted();
 		
 		int goldAmmount = GameHub.Instance.UserProfile.Gold;
 		if (goldAmmount < 100) 
 		{
-			if (!charactersLocked) 
+			if (!allCharactersUnlocked) 
 			{
 				GoldNextPrizeLabel.gameObject.SetActive(true);
 			}
@@ -267,7 +266,7 @@ public class CharacterPopup : PopupHelper
 			// stays hidden.
 			GoldNextPrizeLabel.text = (100 - goldAmmount).ToString() + " TO GO";
 		} else {
-			if (!charactersLocked) 
+			if (!allCharactersUnlocked) 
 			{
 				OpenGiftButton.gameObject.SetActive(true);
 			}

@@ -157,12 +157,12 @@ public class CollectionPopup : MonoBehaviour
 	{
 		string id = GameHub.Instance.UnlocksManager.GetRandomLockedCharacter(false);
 		_cacData = GameHub.Instance.CharacterDB.GetCharacter(id);
-		string newCha = GameHub.Instance.CharacterDB.GetCharacter(_cacData.ID).MainPrefab;
+		string prefabName = GameHub.Instance.CharacterDB.GetCharacter(_cacData.ID).MainPrefab;
 		
 		Transform Nest = NewCharacter.transform.parent;
 		// Replaces the placeholder reference with a fresh instance under the same parent. The
 		// placeholder object itself is not destroyed.
-		NewCharacter = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/CACs/" + newCha));
+		NewCharacter = (GameObject)Instantiate(Resources.Load<GameObject>("Prefabs/CACs/" + prefabName));
 		
 		NewCharacter.transform.parent = Nest;
 		NewCharacter.transform.localScale = Vector3.one;

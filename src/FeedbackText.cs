@@ -93,7 +93,7 @@ public class FeedbackText : MonoBehaviour {
 
 	public IEnumerator ShowFeedbackText (string msg ) {
 
-		Color savedfColor = FeedbackLabel.color;
+		Color savedColor = FeedbackLabel.color;
 
 		FeedbackLabel.text = msg;
 		FeedbackLabelShadow.text = msg;
@@ -124,6 +124,6 @@ public class FeedbackText : MonoBehaviour {
 		}
 		
 		FeedbackLabel.alpha = 0;
-		FeedbackLabel.color = savedfColor;
+		FeedbackLabel.color = savedColor;
 	}
 }

@@ -26,7 +26,7 @@ public class MsgBox : MonoBehaviour {
   /// Offset straight down by half the screen height in pixels, read when the field is initialised;
   /// a later resolution change does not move it.
   /// </summary>
-  private Vector3 OffScreenPos = -Vector3.up * (float)Screen.height / 2;
+  private Vector3 OffScreenPos = -Vector3.up * Screen.height / 2;
   /// <summary>
   /// Pixel spacing between neighbouring hearts and slots; a row of n hearts spans (n - 1) * 52, so
   /// 3 hearts give 104, centred as -52, 0, 52.

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class PopupHelper : MonoBehaviour {
 
-  private GameObject objReturn;
+  private GameObject lastLoadedPopup;
 
   /// <summary>
   /// Intro slides up from below with overshoot and ends at zero; outro slides upward off screen
@@ -67,8 +67,8 @@ public class PopupHelper : MonoBehaviour {
   }
 
   /// <summary>
-  /// The loaded object ends up in objReturn; when the prefab is missing, objReturn keeps whatever
-  /// it held before.
+  /// The loaded object ends up in lastLoadedPopup; when the prefab is missing, lastLoadedPopup keeps
+  /// whatever it held before.
   /// </summary>
   public void LoadPopupPrefab (string prefabName, Transform nest) {
     var prefab = Resources.Load<GameObject>("Prefabs/UI/Popups/" + prefabName);
@@ -78,7 +78,7 @@ public class PopupHelper : MonoBehaviour {
       instance.transform.localScale = Vector3.one;
       // Removes the "(Clone)" suffix Unity adds, so the instance keeps the prefab's name.
       instance.name = instance.name.Replace("(Clone)", string.Empty).Trim();
-      objReturn = instance;
+      lastLoadedPopup = instance;
     }
     else {
       Core.Debug.LogWarning("CAC PREFAB NOT FOUND");
@@ -90,6 +90,6 @@ public class PopupHelper : MonoBehaviour {
   /// </summary>
   public GameObject LoadPopupPrefabAndReturnIt (string prefabName, Transform nest) {
     LoadPopupPrefab(prefabName, nest);
-    return objReturn;
+    return lastLoadedPopup;
   }
 }

@@ -14,10 +14,11 @@ public class PromptMsg : MonoBehaviour {
   }
 
   /// <summary>
-  /// error picks ColorBucket[0], otherwise [1]; empty content shows the default connection message.
+  /// error picks the red ColorBucket entry, otherwise the green one; empty content shows the default
+  /// connection message.
   /// </summary>
   public void ShowPromptMessage (bool error = true, string content = "", float duration = 2) {
-    MessageBox.color = error ? ColorList.Instance.ColorBucket[0] : ColorList.Instance.ColorBucket[1];
+    MessageBox.color = error ? ColorList.Instance.ColorBucket[(int)ColorList.Colors.Red] : ColorList.Instance.ColorBucket[(int)ColorList.Colors.Green];
     if (content == string.Empty) {
       MessageLabel.text = "Unable to connect. Please try again later.";
     }

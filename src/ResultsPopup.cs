@@ -281,9 +281,9 @@ public class ResultsPopup : PopupHelper {
 		GoldCountLabel.text = Golds.ToString();
 		
 		// Shows the distance to the 100-coin prize, e.g. 73 coins gives "27 TO GO".
-		if(Golds<100){
+		if(Golds<giftPrice){
 			GoldNextPrizeLabel.gameObject.SetActive (true);
-			GoldNextPrizeLabel.text = (100 - Golds).ToString() + " TO GO ";
+			GoldNextPrizeLabel.text = (giftPrice - Golds).ToString() + " TO GO ";
 		}
 	}
 	
@@ -466,10 +466,10 @@ public class ResultsPopup : PopupHelper {
 		}
 
 		string CACName = GameHub.Instance.CharacterDB.GetCharacter(heroID).MainPrefab;
-		GameObject prefab = Resources.Load<GameObject>("Prefabs/CACs/" + CACName) as GameObject;
+		GameObject prefab = Resources.Load<GameObject>("Prefabs/CACs/" + CACName);
 		// for testing
 		if(prefab == null) {
-			prefab = Resources.Load<GameObject>("Prefabs/CACs/CAC_001_GroomBoy") as GameObject;
+			prefab = Resources.Load<GameObject>("Prefabs/CACs/CAC_001_GroomBoy");
 		}
 		Hero = Instantiate(prefab) as GameObject;
 		
@@ -490,10 +490,10 @@ public class ResultsPopup : PopupHelper {
 		}
 
 		CACName = GameHub.Instance.CharacterDB.GetCharacter(villainID).MainPrefab;
-		prefab = Resources.Load<GameObject>("Prefabs/CACs/" + CACName) as GameObject;
+		prefab = Resources.Load<GameObject>("Prefabs/CACs/" + CACName);
 		// for testing
 		if(prefab == null) {
-			prefab = Resources.Load<GameObject>("Prefabs/CACs/CAC_002_BrideLady") as GameObject;
+			prefab = Resources.Load<GameObject>("Prefabs/CACs/CAC_002_BrideLady");
 		}
 		Villain = Instantiate(prefab) as GameObject;
 		Villain.transform.parent = CakeCacRight.transform;
