@@ -18,7 +18,7 @@ public class LocalLeaderboards : MonoBehaviour {
 
     List<PlayerStats> FakeLeaderboardList(){
 
-		List<PlayerStats> randomStatsList = new List<PlayerStats>();
+		List<PlayerStats> fakeStatsList = new List<PlayerStats>();
 
 		var textAsset = Resources.Load<TextAsset>(DataPath);
 
@@ -35,21 +35,20 @@ public class LocalLeaderboards : MonoBehaviour {
 				while ((line = reader.ReadLine()) != null){
 					lineSplit = line.Split(spliton, System.StringSplitOptions.RemoveEmptyEntries);
 
-					randomStatsList.Add(new PlayerStats(int.Parse(lineSplit[0]),lineSplit[1]));
+					fakeStatsList.Add(new PlayerStats(int.Parse(lineSplit[0]),lineSplit[1]));
 
 				}
 			}
 		}
 
-        return randomStatsList;
+        return fakeStatsList;
 
     }
 
     void DisplayLeaderboard() {
         bool NoleaderboardMode = false;
         Prime31Manager.Instance.UpdatePlayerListWithLocalPlayer();
-		List<PlayerStats> playerStats;
-        playerStats = Prime31Manager.Instance.playersStats;
+		List<PlayerStats> playerStats = Prime31Manager.Instance.playersStats;
         
         
         int startpos = 0;
@@ -65,7 +64,7 @@ public class LocalLeaderboards : MonoBehaviour {
             playerStats = playerStats.OrderByDescending(o=>o.playerScore).ToList();
 			// Compares by reference so the local entry is found even if a sample row shares its
 			// name or score.
-			int yourIdx = playerStats.FindIndex((i => (object)i == (object)you));
+			int yourIdx = playerStats.FindIndex(s => s == you);
 
             // Chooses a four-row window holding the player, one row above when possible; e.g. 20
             // rows with you at 10 gives rows 9 to 12.
@@ -86,7 +85,7 @@ public class LocalLeaderboards : MonoBehaviour {
         lblScore.text = playerStats[i].playerScore.ToString("#,##0");
 			
 			if (playerStats[i].playerName == "YOU" && playerStats.Count > 1){
-        		lblName.color = ColorList.Instance.ColorBucket[0];
+        		lblName.color = ColorList.Instance.ColorBucket[(int)ColorList.Colors.Red];
 				lblScore.color = lblName.color;
 			}
 			

@@ -108,19 +108,17 @@ public class MainScreen : PopupHelper {
 	}
 	
 	protected void SetupButtons() {
-		// The variable names do not match the handlers: index 0 opens characters and index 3
-		// starts play.
-		UIButton PlayB = Buttons[0].GetComponent<UIButton>();
-		EventDelegate.Set(PlayB.onClick,  new EventDelegate.Callback(OnCharactersClicked));
+		UIButton charactersButton = Buttons[0].GetComponent<UIButton>();
+		EventDelegate.Set(charactersButton.onClick,  new EventDelegate.Callback(OnCharactersClicked));
 		
-		UIButton UpgradeB = Buttons[1].GetComponent<UIButton>();
-		EventDelegate.Set(UpgradeB.onClick,  new EventDelegate.Callback(OnStoreClicked));
+		UIButton storeButton = Buttons[1].GetComponent<UIButton>();
+		EventDelegate.Set(storeButton.onClick,  new EventDelegate.Callback(OnStoreClicked));
 		
-		UIButton LeaderboardB = Buttons[2].GetComponent<UIButton>();
-		EventDelegate.Set(LeaderboardB.onClick,  new EventDelegate.Callback(OnLeaderboardClicked));
+		UIButton leaderboardsButton = Buttons[2].GetComponent<UIButton>();
+		EventDelegate.Set(leaderboardsButton.onClick,  new EventDelegate.Callback(OnLeaderboardClicked));
 		
-		UIButton CharactersB = Buttons[3].GetComponent<UIButton>();
-		EventDelegate.Set(CharactersB.onClick,  new EventDelegate.Callback(OnPlayClicked));
+		UIButton playButton = Buttons[3].GetComponent<UIButton>();
+		EventDelegate.Set(playButton.onClick,  new EventDelegate.Callback(OnPlayClicked));
 		
 		EventDelegate.Set(SettingsButton.onClick,  new EventDelegate.Callback(OnSettingsClicked));
 		
@@ -296,10 +294,10 @@ public class MainScreen : PopupHelper {
 			
 			_villainID = GameHub.Instance.UnlocksManager.GetRandomLockedCharacter(true);
 			
-			bool HeroSex = GameHub.Instance.CharacterDB.GetCharacter(_heroID).IsMale;
+			bool heroIsMale = GameHub.Instance.CharacterDB.GetCharacter(_heroID).IsMale;
 			// && binds tighter than ||: redraw while the two IDs are equal (up to 20 tries) or the
 			// sexes match (up to 6 tries). After that a duplicate or same-sex pair can remain.
-			for (int i = 0; i < 20 && _heroID == _villainID || i < 6 && HeroSex == GameHub.Instance.CharacterDB.GetCharacter(_villainID).IsMale; i++)
+			for (int i = 0; i < 20 && _heroID == _villainID || i < 6 && heroIsMale == GameHub.Instance.CharacterDB.GetCharacter(_villainID).IsMale; i++)
 			{ 
 				_villainID = GameHub.Instance.UnlocksManager.GetRandomLockedCharacter(true);
 			}

@@ -22,8 +22,8 @@ public class ToggleSoundButton : MonoBehaviour
     void Setup()
     {
         // Expects child objects named "On" and "Off"; UpdateContent uses both without null checks.
-        IsOnContent = Core.Utils.FindObject(gameObject, "On") as GameObject;
-        IsOffContent = Core.Utils.FindObject(gameObject, "Off") as GameObject;
+        IsOnContent = Core.Utils.FindObject(gameObject, "On");
+        IsOffContent = Core.Utils.FindObject(gameObject, "Off");
         UpdateContent();
     }
 
@@ -59,8 +59,8 @@ public class ToggleSoundButton : MonoBehaviour
     {
 
         // The On/Off children are always shown in opposite states.
-        bool param = (buttonType == SoundType.Music) ? SoundManager.Instance.IsMusicAvailable : SoundManager.Instance.IsSfxAvailable;
-        IsOnContent.SetActive(param);
-        IsOffContent.SetActive(!param);
+        bool isOn = (buttonType == SoundType.Music) ? SoundManager.Instance.IsMusicAvailable : SoundManager.Instance.IsSfxAvailable;
+        IsOnContent.SetActive(isOn);
+        IsOffContent.SetActive(!isOn);
     }
 }

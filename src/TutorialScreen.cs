@@ -122,8 +122,7 @@ public class TutorialScreen : PopupHelper
 		yield return null;
 		yield return null;
 		//Start talking
-		string speech1 = "Hey! Can you help me\nout of this madness?";
-		AnimateSpeech(speech1);
+		AnimateSpeech("Hey! Can you help me\nout of this madness?");
 		yield return null;
 
 

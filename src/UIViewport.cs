@@ -41,10 +41,10 @@ public class UIViewport : MonoBehaviour
 
 			// Scaling by the height fraction keeps pixels per world unit equal to a full-screen
 			// camera at fullSize.
-			float val = fullSize * rect.height;
+			float size = fullSize * rect.height;
 
 			if (rect != mCam.rect) mCam.rect = rect;
-			if (mCam.orthographicSize != val) mCam.orthographicSize = val;
+			if (mCam.orthographicSize != size) mCam.orthographicSize = size;
 		}
 	}
 }

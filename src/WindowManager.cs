@@ -109,9 +109,7 @@ public class WindowManager : MonoBehaviour
     {
         Report ("CloseAllWindows");
         var layers = System.Enum.GetValues( typeof(WindowLayer) );
-        // The array holds boxed WindowLayer values, and unboxing an enum to its underlying int is
-        // allowed.
-        foreach ( int layer in layers ) CloseWindow( (WindowLayer)layer );
+        foreach ( WindowLayer layer in layers ) CloseWindow( layer );
     }   
 
     private void ShowWindow(WindowInfo info)
