@@ -99,7 +99,7 @@ public class CharacterScrollPanel : MonoBehaviour
 
 	private void UpdatePedestalColor(bool isunlocked,float seconds)
 	{
-		Color color = isunlocked ? ColorList.Instance.ColorBucket[3] : ColorList.Instance.ColorBucket[2]; 
+		Color color = isunlocked ? ColorList.Instance.ColorBucket[(int)ColorList.Colors.LightGray] : ColorList.Instance.ColorBucket[(int)ColorList.Colors.DarkGray]; 
 		TweenColor.Begin(pedestal,seconds,color);
 	}
 
@@ -177,20 +177,20 @@ public class CharacterScrollPanel : MonoBehaviour
 		else if(isUnlocked)
 		{
 			checkmark.SetActive(true);
-			InfoLabel.color = ColorList.Instance.ColorBucket[1];
+			InfoLabel.color = ColorList.Instance.ColorBucket[(int)ColorList.Colors.Green];
 			InfoLabel.text = "UNLOCKED";
 			CacNameLabel.color = Color.white;
 			CacNameLabel.alpha = 1;
-			CacNameLabel.effectColor = ColorList.Instance.ColorBucket[2];
+			CacNameLabel.effectColor = ColorList.Instance.ColorBucket[(int)ColorList.Colors.DarkGray];
 		}
 		else
 		{
 			padlock.SetActive(true);
-			InfoLabel.color = ColorList.Instance.ColorBucket[0];
+			InfoLabel.color = ColorList.Instance.ColorBucket[(int)ColorList.Colors.Red];
 			InfoLabel.text = "LOCKED";
-			CacNameLabel.color = ColorList.Instance.ColorBucket[3];
+			CacNameLabel.color = ColorList.Instance.ColorBucket[(int)ColorList.Colors.LightGray];
 			CacNameLabel.alpha = 0.6f;
-			CacNameLabel.effectColor = ColorList.Instance.ColorBucket[2];
+			CacNameLabel.effectColor = ColorList.Instance.ColorBucket[(int)ColorList.Colors.DarkGray];
 		}
 
 		UpdatePedestalColor(isUnlocked,0.15f);

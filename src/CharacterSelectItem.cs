@@ -38,7 +38,7 @@ public class CharacterSelectItem : MonoBehaviour
 
 		if(force || isFocused != _isFocused) {
 
-			Vector3 scale = Vector3.one * (isFocused ? 1.2f : 0.5f);
+			Vector3 scale = Vector3.one * (isFocused ? FocusedScale : UnfocusedScale);
 
 			if(animTime > 0f) {
 
@@ -80,7 +80,7 @@ public class CharacterSelectItem : MonoBehaviour
 
 		if(_cac != null && !isUnlocked) 
 		{
-			StartCoroutine(_cac.TintCharacter(ColorList.Instance.ColorBucket[2], 0f, AnimationCurvesList.Instance.Sinerp));
+			StartCoroutine(_cac.TintCharacter(ColorList.Instance.ColorBucket[(int)ColorList.Colors.DarkGray], 0f, AnimationCurvesList.Instance.Sinerp));
 		}
 
         if(Data.ID == "random")

@@ -28,9 +28,9 @@ public class HeartGlower : MonoBehaviour
 	{
 		if (!red)
 		{
-			glowSprite.color = ColorList.Instance.ColorBucket[1];
+			glowSprite.color = ColorList.Instance.ColorBucket[(int)ColorList.Colors.Green];
 		} else {
-			glowSprite.color = ColorList.Instance.ColorBucket[0];
+			glowSprite.color = ColorList.Instance.ColorBucket[(int)ColorList.Colors.Red];
 		}
 
 		float seconds = 0.36f;
