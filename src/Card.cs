@@ -734,8 +734,8 @@ public class Card : MonoBehaviour
 		{
 			t += Time.deltaTime / seconds;
 			_t.position = Vector3.Lerp(from, to, Mathf.SmoothStep(0, 1, t));
-			// With startAlpha at 1, alpha goes from 1 to 0 on the way to the centre. With it at 0, it goes
-			// from 0 to 1 on the way back.
+			// With startAlpha at 1, alpha goes from 1 to 0 on the way to the centre. With it at 0,
+			// it goes from 0 to 1 on the way back.
 			TileAlpha.alpha = Mathf.Lerp(startAlpha, 1 - startAlpha, Mathfxx.Easing.EaseInOut(t, Mathfxx.EasingType.Quartic));
 			yield return null;
 		}
